@@ -35,7 +35,7 @@ public class MinuteCounter : ALRORIOSingleton<MinuteCounter> {
 
 
 
-				timer += Time.deltaTime;
+				timer -= Time.deltaTime;
 
 				analyticsTimer += Time.deltaTime;
         
@@ -48,8 +48,7 @@ public class MinuteCounter : ALRORIOSingleton<MinuteCounter> {
                 string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
 	                 timerLabel.text = niceTime;
 
-					// This check runs after the frame's time is added, so it only passes if the
-					// timer is still at or below zero.
+					// The time runs out once the countdown reaches zero.
 					if(timer <= 0)
 					{
                         ALRORIOSingleton<GameManager>.I.DisablePlayer();

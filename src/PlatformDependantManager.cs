@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Every object listed here is switched off on Start, on any device, because nothing in this class
-/// calls EnableObjects.
+/// Every object listed here is switched on on Start on Android and iPhone, and off elsewhere.
 /// </summary>
 public class PlatformDependantManager : MonoBehaviour {
 
@@ -14,7 +13,10 @@ public class PlatformDependantManager : MonoBehaviour {
     }
     public void CheckPlatform () {
 
-        DisableObjects();
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            EnableObjects();
+        else
+            DisableObjects();
     }
 
     private void DisableObjects()

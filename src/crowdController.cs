@@ -17,6 +17,7 @@ public class crowdController : ALRORIOSingleton<crowdController>
 	
 	public void checkAllPickups()
 	{		
+		activeCrowdNumber = 0;
 		foreach (GameObject activePerson in activeCrowd) 
 		{
 			if(activePerson.GetComponent<person>().pickedUp)

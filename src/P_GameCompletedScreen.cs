@@ -1,0 +1,3 @@
+public class P_GameCompletedScreen : GuiALRORIO<P_GameCompletedScreen>
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VehicleSelection : ALRORIOSingleton<VehicleSelection>
+{
+    public GameObject SelectedVehicle;
+}
