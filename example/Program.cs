@@ -44,13 +44,14 @@ public static class Example
         switch (words[0])
         {
             case "send":
-                var button = Find(words[1]).GetComponent<UIButton>();
+                var pressed = Find(words[1]);
+                var button = pressed.GetComponent<UIButton>();
                 if (button != null && !button.isEnabled)
                 {
                     output.WriteLine(words[1] + " is disabled: nothing sent");
                     return;
                 }
-                Engine.Send(Find(words[1]), words[2], null);
+                Engine.Send(pressed, words[2], null);
                 output.WriteLine("sent " + words[2] + " to " + words[1]);
                 break;
             case "open":
@@ -59,9 +60,10 @@ public static class Example
                 output.WriteLine("opened " + words[1]);
                 break;
             case "set":
-                var slider = Find(words[1]).GetComponent<UISlider>();
+                var widget = Find(words[1]);
+                var slider = widget.GetComponent<UISlider>();
                 if (slider != null) slider.value = float.Parse(words[2]);
-                else Find(words[1]).GetComponent<UIPopupList>().value = words[2];
+                else widget.GetComponent<UIPopupList>().value = words[2];
                 output.WriteLine(words[1] + " set to " + words[2]);
                 break;
             case "key":

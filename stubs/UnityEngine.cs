@@ -331,19 +331,19 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             frame++;
-            foreach (var c in Live<Component>().Where(c => !c.awoken))
+            foreach (var c in Object.FindObjectsOfType<Component>().Where(c => !c.awoken))
             {
                 c.awoken = true;
                 Call(c, "Awake", null);
             }
-            foreach (var b in Live<MonoBehaviour>().Where(b => !b.started && b.enabled))
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started && b.enabled))
             {
                 b.started = true;
                 Call(b, "Start", null);
             }
-            var colliders = Live<Collider>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
+            var colliders = Object.FindObjectsOfType<Collider>();
+            for (int i = 0; i < colliders.Length; i++)
+                for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if ((a.isTrigger || b.isTrigger) && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy
@@ -363,14 +363,9 @@ namespace UnityEngine
             Input.keysDown.Clear();
         }
 
-        private static List<T> Live<T>()
-        {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
-        }
-
         private static void Each(string message)
         {
-            foreach (var b in Live<MonoBehaviour>().Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy))
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy))
                 Call(b, message, null);
         }
 
