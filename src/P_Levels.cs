@@ -67,7 +67,7 @@ public class P_Levels : GuiALRORIO<P_Levels>
 		
 		
 		// The scene needs an object named "Arrow" with a LookAtTargetSpot, or this line throws.
-		lookAtTargetSpot = GameObject.Find("Arrow").GetComponent("LookAtTargetSpot") as LookAtTargetSpot;
+		lookAtTargetSpot = GameObject.Find("Arrow").GetComponent<LookAtTargetSpot>();
 	}
 
     public void OnLevelComplete()

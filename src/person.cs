@@ -11,7 +11,7 @@ public class person : MonoBehaviour {
 
 	void Awake()
 	{
-		lookAtTargetSpot = GameObject.Find("Arrow").GetComponent("LookAtTargetSpot") as LookAtTargetSpot;
+		lookAtTargetSpot = GameObject.Find("Arrow").GetComponent<LookAtTargetSpot>();
 	}
 
 

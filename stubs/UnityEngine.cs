@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
         // A name, or a path of names such as "a/b/c"; only active objects are found.
         public static GameObject Find(string path)
@@ -88,7 +87,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
         public T GetComponentInChildren<T>()
         {
