@@ -216,7 +216,7 @@ public class P_Levels : GuiALRORIO<P_Levels>
         ALRORIOSingleton<GuiManager>.I.GoBack();
     }
 	
-	public IEnumerator CR_ShowLoadingScreenAfterCompleted()
+	public IEnumerator CR_ShowRateUsScreenAfterCompleted()
 	{
 		yield return new WaitForSeconds(1f);
 		ALRORIOSingleton<GuiManager>.I.FadeOutAll();
@@ -234,7 +234,7 @@ public class P_Levels : GuiALRORIO<P_Levels>
 		if (levelsPlayed >= 6 && ALRORIOSingleton<P_RateUsScreen>.I.hasBeenRated < 1)
 		{
 			ALRORIOSingleton<ReferenceManager>.I.carControl.StopCar();
-			StartCoroutine(CR_ShowLoadingScreenAfterCompleted());
+			StartCoroutine(CR_ShowRateUsScreenAfterCompleted());
 		}
 	}
 	
