@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-
         // A name, or a path of names such as "a/b/c"; only active objects are found.
         public static GameObject Find(string path)
         {
@@ -86,7 +85,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-
 
         public T GetComponentInChildren<T>()
         {
